@@ -161,8 +161,7 @@ public class ClickAndDrag : MonoBehaviour {
     }
 
     /// <summary>
-    /// Balls past 7 units on x or 9 on y count as missed; an x check and a y check can both fire in
-    /// the same frame, calling KillMe and FixPoints twice.
+    /// Balls past 7 units on x or 9 on y count as missed, once even when past both.
     /// </summary>
     void CheckOutOfBounds()
     {
@@ -173,6 +172,7 @@ public class ClickAndDrag : MonoBehaviour {
             {
                 KillMe();
                 FixPoints();
+                return;
             }
         }
 
@@ -182,6 +182,7 @@ public class ClickAndDrag : MonoBehaviour {
             {
                 KillMe();
                 FixPoints();
+                return;
             }
         }
 
