@@ -32,9 +32,9 @@ public class BoxCollector : MonoBehaviour {
                 {       
                             if (!StaticManager.isGripping)
                             {
-                                // The ball is destroyed before awarding, and Destroy is deferred
-                                // to the end of the frame, so this overlap is not counted twice in
-                                // the same step.
+                                // KillMe untags the ball before awarding, so the further physics
+                                // steps of a slow frame don't count it again before Destroy takes
+                                // effect at the end of the frame.
                                 col.SendMessage("KillMe");
                                 AwardPoints();
                                 // Releasing a matching ball restores the normal sprite that the

@@ -157,6 +157,8 @@ public class ClickAndDrag : MonoBehaviour {
     //Called by other scripts to make the ball destroy itself!!
     public void KillMe()
     {
+        //no longer a ball at once, so a slow frame's extra physics steps can't count it again
+        gameObject.tag = "Untagged";
         Destroy(this.gameObject);
     }
 

@@ -119,6 +119,16 @@ public class GameTests {
     }
 
     [Fact]
+    public void BallInItsBoxScoresOnceOverTwoPhysicsStepsOfOneFrame()
+    {
+        //a slow frame runs two physics steps before Destroy takes effect
+        GameObject ball = Ball(0, -4, 4);
+        GameObject.Find("YellowBox").SendMessage("OnTriggerStay2D", ball.GetComponent<CircleCollider2D>());
+        GameObject.Find("YellowBox").SendMessage("OnTriggerStay2D", ball.GetComponent<CircleCollider2D>());
+        Assert.Equal(1, StaticManager.points);
+    }
+
+    [Fact]
     public void BallReleasedInAnotherBoxCostsAnError()
     {
         Ball(0, 0, 8);
