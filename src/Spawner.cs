@@ -40,12 +40,12 @@ public class Spawner : MonoBehaviour {
 
         // Range(1,5) on ints returns 1 to 4, so indices are 0 to 3; the balls and spawns arrays
         // need at least four entries each.
-        int randomBall = Mathf.RoundToInt(Random.Range(1,5) - 1);
-        int randomSpawn = Mathf.RoundToInt(Random.Range(1,5) - 1);
+        int randomBall = Random.Range(1,5) - 1;
+        int randomSpawn = Random.Range(1,5) - 1;
 
         if (StaticManager.errors < 5)
         {
-            GameObject clone = Instantiate(balls[randomBall], new Vector3(spawns[randomSpawn].transform.position.x, spawns[randomSpawn].transform.position.y, 5), Quaternion.identity) as GameObject;
+            Instantiate(balls[randomBall], new Vector3(spawns[randomSpawn].transform.position.x, spawns[randomSpawn].transform.position.y, 5), Quaternion.identity);
             // Spawning chains itself, so once errors reach 5 the chain stops and the reload starts
             // it again.
             StartCoroutine(SpawnBalls());

@@ -251,11 +251,6 @@ namespace UnityEngine
         {
             return length - MathF.Abs(t % (2 * length) - length);
         }
-
-        public static int RoundToInt(float f)
-        {
-            return (int)MathF.Round(f);
-        }
     }
 
     public static class Random {
