@@ -40,11 +40,11 @@ public class ClickAndDrag : MonoBehaviour {
 
     void Update()
     {
+        // Reads the mouse every frame so OnMouseDrag uses the latest screen position.
         //store mouse position
         x = Input.mousePosition.x;
         y = Input.mousePosition.y;
 
-        // Reads the mouse every frame so OnMouseDrag uses the latest screen position.
         CheckOutOfBounds();
     }
 

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Tracks the cursor with a pulsing bubble and records which ball is being dragged.
+/// </summary>
 public class GravityField : MonoBehaviour {
 
     //the little bubble that gathers gravity
@@ -27,9 +30,6 @@ public class GravityField : MonoBehaviour {
 
     //how close the ball has to be in order to be catched by the gravity field
     public float catchDistance;
-    /// <summary>
-    /// Tracks the cursor with a pulsing bubble and records which ball is being dragged.
-    /// </summary>
     private float tempDistance;
 
 
